@@ -1,6 +1,5 @@
-// The start: it does the Unity editor's part for the scripts in src/, building the prefabs and the two scenes in code.
-// It reads lines from standard input: a number runs that many frames, a key and a number ("w 40") holds the key
-// for that many frames, any other word presses that button. After each line it prints what the screen would show.
+// The start: it does the Unity editor's part, building the prefabs and the two scenes in code, then runs
+// the lines of standard input (README.md) and prints after each what the screen would show.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

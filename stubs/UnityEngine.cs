@@ -27,10 +27,7 @@ public class Object
 
     public static void Destroy(Object obj)
     {
-        if (obj != null)
-        {
-            Engine.doomed.Add(obj);
-        }
+        Engine.doomed.Add(obj);
     }
 }
 
@@ -94,7 +91,7 @@ public class MonoBehaviour : Component
 
 public class Transform : Component
 {
-    public Vector3 position, localScale = new Vector3(1, 1, 1);
+    public Vector3 position, localScale;
 }
 
 public class RectTransform : Transform
@@ -141,7 +138,7 @@ public class SpriteRenderer : Component
 public struct Vector2
 {
     public float x, y;
-    public static Vector2 zero = new Vector2(0, 0), up = new Vector2(0, 1), down = new Vector2(0, -1);
+    public static Vector2 zero, up = new Vector2(0, 1), down = new Vector2(0, -1);
 
     public Vector2(float x, float y)
     {
@@ -183,7 +180,7 @@ public struct Vector2
 public struct Vector3
 {
     public float x, y, z;
-    public static Vector3 zero = new Vector3(0, 0, 0);
+    public static Vector3 zero;
 
     public Vector3(float x, float y, float z)
     {
@@ -266,7 +263,6 @@ public static class Engine
     {
         next = -1;
         objects.Clear();
-        touching.Clear();
         Application.loadedLevelName = scenes[index].name;
         scenes[index].build();
     }
@@ -321,8 +317,8 @@ public static class Engine
         GameObject[] active = objects.Where(o => o.activeSelf).ToArray();
         foreach (Rigidbody2D rb in active.Select(o => o.GetComponent<Rigidbody2D>()).Where(rb => rb != null))
         {
-            Vector3 p = rb.next ?? rb.transform.position;
-            rb.transform.position = new Vector3(p.x + rb.velocity.x * Time.deltaTime, p.y + rb.velocity.y * Time.deltaTime, p.z);
+            Vector2 p = rb.next ?? rb.transform.position;
+            rb.transform.position = new Vector2(p.x + rb.velocity.x * Time.deltaTime, p.y + rb.velocity.y * Time.deltaTime);
             rb.next = null;
         }
         GameObject[] boxes = active.Where(o => o.GetComponent<BoxCollider2D>() != null).ToArray();
