@@ -16,11 +16,11 @@ public class PlayerCntrl : MonoBehaviour
     }
     public void PlayerPositionPC()
     {
-        if(Input.GetKey("w") && transform.position.y < 3.69f)
+        if((Input.GetKey("w") || isUp) && transform.position.y < 3.69f)
         {
             rb.velocity = Vector2.up * speed;
         }
-        else if(Input.GetKey("s") && transform.position.y > -3.69f)
+        else if((Input.GetKey("s") || isDown) && transform.position.y > -3.69f)
         {
             rb.velocity = Vector2.down * speed;
         }
