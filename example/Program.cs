@@ -37,7 +37,6 @@ public class Program
         way.AddComponent<WayCntrl>();
         Engine.scenes = new (string, System.Action)[] { ("Menu", Menu), ("1vsBot", Match) };
         Engine.Load(0);
-        Engine.Frame();
     }
 
     public static void Do(string line)

@@ -265,6 +265,7 @@ public static class Engine
         objects.Clear();
         Application.loadedLevelName = scenes[index].name;
         scenes[index].build();
+        Send("Awake");
     }
 
     // One frame of 0.02 s: FixedUpdate and the physics step (none while timeScale is 0), Update, then what it destroyed and loaded.
@@ -296,7 +297,8 @@ public static class Engine
         }
     }
 
-    // Calls the message, private ones too, on each behaviour of the object, after its Start if that has not run yet.
+    // Calls the message, private ones too, on each behaviour of the object, after its Start if that has not run yet
+    // (a loaded scene's behaviours start with Awake, before the scene is first shown).
     static void Send(GameObject o, string message, params object[] args)
     {
         foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>())
