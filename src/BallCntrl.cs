@@ -155,7 +155,7 @@ public class BallCntrl : MonoBehaviour
             W = false;
             Pong.pitch = 0.5f;
             Pong.Play();
-            EndPanel.GetComponent<Image>().color = new Color(255, 97, 97, 255);
+            EndPanel.GetComponent<Image>().color = new Color(1, 97 / 255f, 97 / 255f, 1);
         }
         else if(PlayerPoint >= 5 && W == true)
         {
@@ -165,7 +165,7 @@ public class BallCntrl : MonoBehaviour
             W = false;
             Pong.pitch = 1.4f;
             Pong.Play();
-            EndPanel.GetComponent<Image>().color = new Color(16, 255, 255, 255);
+            EndPanel.GetComponent<Image>().color = new Color(16 / 255f, 1, 1, 1);
         }
         Coinstxt.GetComponent<RectTransform>().transform.position = Vector3.zero;
         direction = Vector2.zero;
@@ -198,6 +198,7 @@ public class BallCntrl : MonoBehaviour
     public void exitWinner()
     {
         Menu.Allcoins2 += coins;
+        coins = 0;
         Application.LoadLevel(0);
         Time.timeScale = 1;
     }

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine's state is static: the tests of this one class run one at a time.
@@ -196,6 +197,7 @@ public class GameTests
             Assert.Equal(botWins, ball.LosePanel.activeSelf);
             Assert.Equal(!botWins, ball.WonPanel.activeSelf);
             Assert.True(ball.EndPanel.activeSelf);
+            Assert.Equal(botWins ? 97 / 255f : 1, ball.EndPanel.GetComponent<Image>().color.g);
             Assert.Equal(10, ball.transform.position.y);
         }
     }
@@ -225,7 +227,7 @@ public class GameTests
         Do("Pause", "ExitPause");
         Assert.Equal("Menu", Application.loadedLevelName);
         BallCntrl.coins = 3;
-        Do("OnevsBot", "exitWinner", "1");
+        Do("OnevsBot", "exitWinner", "1", "OnevsBot", "exitWinner", "1");
         Assert.Equal("3", Find<MenuCntrl>().Allcoinstxt.text);
     }
 }
